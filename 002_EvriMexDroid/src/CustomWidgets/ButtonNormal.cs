@@ -1,0 +1,59 @@
+using System;
+using Android.Content;
+using Android.Graphics;
+using Android.Util;
+using Android.Widget;
+using Android.Runtime;
+using Android.Preferences;
+
+namespace EvriMex.Droid.CustomWidgets
+{
+  
+    /// <summary>
+    /// A regular-weight button whose font follows the saved language, in the same way as
+    /// TextViewNormal.
+    /// </summary>
+    [Register("EvriMex.Droid.CustomWidgets.ButtonNormal")]
+    public class ButtonNormal : Button
+    {
+     
+        public ButtonNormal(Context context) : base(context)
+        {
+            setTypeFace(context);
+        }
+        public ButtonNormal(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+            setTypeFace(context);
+        }
+        public ButtonNormal(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
+        {
+            setTypeFace(context);
+        }
+
+        public ButtonNormal(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+            // The JNI constructor has no context, so setTypeFace falls back to the view's own
+            // Context.
+            setTypeFace(null);
+        }
+
+        private void setTypeFace(Context context)
+        {
+
+            // When no language has been saved, the Georgian default applies, giving the Georgian
+            // font.
+            if (PreferenceManager.GetDefaultSharedPreferences(context?.ApplicationContext ?? Context).GetString(App.LANGUAGE_PREF_KEY, App.GEORGIAN) == App.GEORGIAN)
+            {
+                var face = Typeface.CreateFromAsset(Context.Assets, "fonts/bpg_nino_mtavruli_normal.ttf");
+                SetTypeface(face, TypefaceStyle.Normal);
+            }
+            else
+            {
+                var face = Typeface.CreateFromAsset(Context.Assets, "fonts/bpg_arial.ttf");
+                SetTypeface(face, TypefaceStyle.Normal);
+            }
+        }
+
+      
+    }
+}

@@ -1,0 +1,22 @@
+using Android.Support.V4.App;
+using EvriMex.Droid.Activities;
+
+namespace EvriMex.Droid.Fragments
+{
+    /// <summary>
+    /// Subscribes each fragment to the language-change event of its host MainActivity.
+    /// </summary>
+    public class BaseFragment : Fragment
+    {
+        public override void OnStart()
+        {
+            base.OnStart();
+            (Activity as MainActivity).LanguageChanged += new LanguageChangedEventHandler(LanguageChanged);
+        }
+
+        protected virtual void LanguageChanged()
+        {
+
+        }
+    }
+}
