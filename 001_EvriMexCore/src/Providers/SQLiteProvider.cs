@@ -32,8 +32,7 @@ namespace EvriMex.Core.Providers
 
         public List<T> Get<T>(System.Linq.Expressions.Expression<Func<T, bool>> predicate) where T : DBModel, new()
         {
-            // This asks the base Get for a List<T> row, not a list of T.
-            return base.Get<List<T>>(predicate);
+            return Table<T>().Where(predicate).ToList();
         }
 
         public List<T> Get<T>() where T : DBModel, new()
@@ -78,8 +77,7 @@ namespace EvriMex.Core.Providers
 
         public int GetCount<T>(System.Linq.Expressions.Expression<Func<T, bool>> predicate) where T : new()
         {
-            // This works like Get, counting the rows of a single fetched List<T>.
-            return base.Get<List<T>>(predicate).Count;
+            return Table<T>().Where(predicate).Count();
         }
 
         public bool Any<T>(System.Linq.Expressions.Expression<Func<T, bool>> predicate) where T : DBModel, new()

@@ -87,6 +87,10 @@ namespace EvriMex.Core.Services.Concrete
             // Favourites are kept on the device only, and the server receives them as a repeated
             // ids[] list.
             var url = $"{Constants.APIUrl}tour?lang={lang}&take={take}&onlyFavs=true";
+            if (last.HasValue)
+            {
+                url += $"&last={last}";
+            }
 
             var query = "select * from FavoriteTour";
 
