@@ -26,7 +26,7 @@ using Locale = Java.Util.Locale;
 
 namespace EvriMex.Droid.Activities
 {
-    [Activity(Label = "TravelGIS", Icon = "@mipmap/icon",
+    [Activity(Label = "TravelGIS", MainLauncher = true, Icon = "@mipmap/icon",
         ScreenOrientation = ScreenOrientation.Portrait)]
     public class MainActivity : FragmentActivity , ViewPager.IOnPageChangeListener
     {
@@ -58,6 +58,17 @@ namespace EvriMex.Droid.Activities
         private ImageView imgSpTourType,imgSpCountry,imgSpRegion,imgSpDuration,imgSpTransport,imgSpCompany, imgSpPrice;
 
         #endregion
+
+        /// <summary>
+        /// The pages in the pager's order.
+        /// </summary>
+        public enum Fragments
+        {
+            ToursFragment = 0,
+            FavoritesFragment,
+            NewsFragment,
+            SettingsFragment
+        }
 
         public int PreviousFragment { get; set; }
 
@@ -246,7 +257,6 @@ namespace EvriMex.Droid.Activities
             InitAdapter();
         }
 
-        public delegate void LanguageChangedEventHandler();
         public event LanguageChangedEventHandler LanguageChanged;
         public void OnLanguageChanged(string language)
         {
