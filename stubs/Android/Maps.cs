@@ -134,7 +134,7 @@ namespace Android.Gms.Maps.Model
             return this;
         }
 
-        public PolylineOptions Clickable(bool clickable)
+        public PolylineOptions InvokeClickable(bool clickable)
         {
             IsClickable = clickable;
             return this;

@@ -29,7 +29,8 @@ namespace Device
         public Host(string dataFolder)
         {
             Directory.CreateDirectory(dataFolder);
-            Environment.SetEnvironmentVariable("HOME", Path.GetFullPath(dataFolder));
+            // .NET reads the personal folder (SpecialFolder.Personal) from this variable.
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Path.GetFullPath(dataFolder));
             ConnectivityManager.NetworkOn = true;
             ActivityThread.Stack.Clear();
             lock (ActivityThread.Events)

@@ -208,7 +208,7 @@ namespace EvriMex.Droid.Activities
                 {
                     options.Add(new LatLng((double)c.Lat, (double)c.Lng));
                 }
-                options.Clickable(true);
+                options.InvokeClickable(true);
                 Polyline polyline = map.AddPolyline(options);
                 _lineIds[polyline.Id] = line.LineId;
             }
