@@ -36,11 +36,12 @@ namespace EvriMex.Tests
 
         public static IDisposable Down()
         {
+            var restore = new ApiServer();
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             _proxy.Address = new Uri("http://" + listener.LocalEndpoint);
             listener.Stop();
-            return new ApiServer();
+            return restore;
         }
 
         /// <summary>
