@@ -69,7 +69,7 @@ namespace EvriMex.Droid.Activities
             FindViewById<TextView>(Resource.Id.newsDetailsTitle).Text = news.Title;
             FindViewById<TextView>(Resource.Id.newsDetailsDate).Text = news.Date;
             FindViewById<TextView>(Resource.Id.newsDetailsText).Text = news.Text;
-            FindViewById<ImageView>(Resource.Id.newsDetailsImage).LoadFromUrl(EvriMex.Core.Helpers.Constants.APIImageUrl + news.Pic, this);
+            FindViewById<ImageView>(Resource.Id.newsDetailsImage).LoadFromUrl(EvriMex.Core.Helpers.Constants.APIImageUrl + news.Pic);
         }
     }
 }

@@ -126,7 +126,7 @@ namespace EvriMex.Droid.Activities
             ShowFavorite(tour.IsFavorite);
             _favoriteButton.Visibility = ViewStates.Visible;
 
-            _ratingsListView.Adapter = new RatingsAdapter(tour.Ratings ?? new List<Rate>(), this);
+            _ratingsListView.Adapter = new RatingsAdapter(tour.Ratings, this);
             Utility.SetListViewHeightBasedOnChildren(_ratingsListView, _ratingsListView.GetY(), Resources.DisplayMetrics.HeightPixels);
 
             // The map is drawn once; a reload after rating keeps the lines and markers it has.
@@ -204,7 +204,7 @@ namespace EvriMex.Droid.Activities
             foreach (var line in tourMap.Lines)
             {
                 var options = new PolylineOptions();
-                foreach (var c in line.Coordinates ?? new List<EvriMex.Core.Models.BusinessModels.Coordinate>())
+                foreach (var c in line.Coordinates)
                 {
                     options.Add(new LatLng((double)c.Lat, (double)c.Lng));
                 }
@@ -212,7 +212,7 @@ namespace EvriMex.Droid.Activities
                 Polyline polyline = map.AddPolyline(options);
                 _lineIds[polyline.Id] = line.LineId;
             }
-            foreach (var m in tourMap.Markers ?? new List<TourMarker>())
+            foreach (var m in tourMap.Markers)
             {
                 Marker marker = map.AddMarker(new MarkerOptions().SetPosition(new LatLng((double)m.Lat, (double)m.Lng)).SetTitle(m.Title));
                 _markers[marker.Id] = m;
@@ -223,30 +223,14 @@ namespace EvriMex.Droid.Activities
 
         private void ShowMarkerInfo(string markerId)
         {
-            TourMarker marker;
-            if (_markers.TryGetValue(markerId, out marker) && marker.ObjectInfo != null)
-            {
-                // The window lists the images, so a marker without any gets an empty list.
-                if (marker.ObjectInfo.Images == null)
-                {
-                    marker.ObjectInfo.Images = new List<EvriMex.Core.Models.BusinessModels.Image>();
-                }
-                new MarkerInfoWindowFragment(marker.ObjectInfo, marker.ObjectInfoDescription).Show(SupportFragmentManager, "marker");
-            }
+            var marker = _markers[markerId];
+            new MarkerInfoWindowFragment(marker.ObjectInfo, marker.ObjectInfoDescription).Show(SupportFragmentManager, "marker");
         }
 
         private void ShowLineInfo(string polylineId)
         {
-            int lineId;
-            if (!_lineIds.TryGetValue(polylineId, out lineId))
-            {
-                return;
-            }
-            var line = _viewModel.Model.Map.Lines.FirstOrDefault(x => x.LineId == lineId);
-            if (line != null && line.ObjectInfo != null)
-            {
-                new PolyLineInfoWindowFragment(line.ObjectInfo).Show(SupportFragmentManager, "line");
-            }
+            var line = _viewModel.Model.Map.Lines.First(x => x.LineId == _lineIds[polylineId]);
+            new PolyLineInfoWindowFragment(line.ObjectInfo).Show(SupportFragmentManager, "line");
         }
     }
 }

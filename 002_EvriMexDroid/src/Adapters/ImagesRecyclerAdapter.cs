@@ -43,7 +43,7 @@ namespace EvriMex.Droid.Adapters
         {
             var imageHolder = (ImageViewHolder)holder;
             imageHolder.Index = position;
-            ((ImageView)holder.ItemView).LoadFromUrl(_thumbs[position], _activity, () => imageHolder.Index == position);
+            ((ImageView)holder.ItemView).LoadFromUrl(_thumbs[position]);
         }
 
         private void ShowImage(int index)
@@ -52,7 +52,7 @@ namespace EvriMex.Droid.Adapters
             var image = new ImageView(_activity);
             dialog.SetContentView(image);
             dialog.Show();
-            image.LoadFromUrl(_mobile[index], _activity);
+            image.LoadFromUrl(_mobile[index]);
         }
 
         private class ImageViewHolder : RecyclerView.ViewHolder

@@ -15,7 +15,6 @@ namespace EvriMex.Droid.Adapters
     {
         private readonly List<NewsModel> _items;
         private readonly Activity _context;
-        private readonly Dictionary<ImageView, string> _imageUrls = new Dictionary<ImageView, string>();
 
         public NewsAdapter(List<NewsModel> items, Activity context)
         {
@@ -66,11 +65,7 @@ namespace EvriMex.Droid.Adapters
             view.FindViewById<TextView>(Resource.Id.newsItemTitle).Text = item.Title;
             view.FindViewById<TextView>(Resource.Id.newsItemDate).Text = item.Date;
 
-            // A recycled row keeps only the image of the item that it shows last.
-            var image = view.FindViewById<ImageView>(Resource.Id.newsItemImage);
-            var url = EvriMex.Core.Helpers.Constants.APIImageUrl + item.Pic;
-            _imageUrls[image] = url;
-            image.LoadFromUrl(url, _context, () => _imageUrls[image] == url);
+            view.FindViewById<ImageView>(Resource.Id.newsItemImage).LoadFromUrl(EvriMex.Core.Helpers.Constants.APIImageUrl + item.Pic);
             return view;
         }
     }

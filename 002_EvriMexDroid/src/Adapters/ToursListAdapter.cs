@@ -15,7 +15,6 @@ namespace EvriMex.Droid.Adapters
     {
         private readonly List<TourModel> _items;
         private readonly Activity _context;
-        private readonly Dictionary<ImageView, string> _imageUrls = new Dictionary<ImageView, string>();
 
         public ToursListAdapter(List<TourModel> items, Activity context)
         {
@@ -68,11 +67,7 @@ namespace EvriMex.Droid.Adapters
             view.FindViewById<TextView>(Resource.Id.tourItemPosition).Text = item.Position;
             view.FindViewById<RatingBar>(Resource.Id.tourItemRating).Rating = (float)item.Rating;
 
-            // A recycled row keeps only the image of the item that it shows last.
-            var image = view.FindViewById<ImageView>(Resource.Id.tourItemImage);
-            var url = EvriMex.Core.Helpers.Constants.APIImageUrl + item.ImageUrl;
-            _imageUrls[image] = url;
-            image.LoadFromUrl(url, _context, () => _imageUrls[image] == url);
+            view.FindViewById<ImageView>(Resource.Id.tourItemImage).LoadFromUrl(EvriMex.Core.Helpers.Constants.APIImageUrl + item.ImageUrl);
             return view;
         }
     }

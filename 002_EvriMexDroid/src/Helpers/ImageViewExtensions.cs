@@ -1,6 +1,3 @@
-using System;
-using Android.App;
-using Android.Graphics;
 using Android.Widget;
 
 namespace EvriMex.Droid.Helpers
@@ -8,28 +5,16 @@ namespace EvriMex.Droid.Helpers
     public static class ImageViewExtensions
     {
         /// <summary>
-        /// Downloads the image at url with ImageDownloader and shows it on the UI thread. A failed
-        /// download leaves the view as it is. stillWanted, when given, is asked on the UI thread
-        /// whether a recycled row still shows the item that the image belongs to.
+        /// Called on the UI thread: downloads the image with ImageDownloader and shows it there. A
+        /// failed download leaves the view as it is.
         /// </summary>
-        public static async void LoadFromUrl(this ImageView image, string url, Activity activity, Func<bool> stillWanted = null)
+        public static async void LoadFromUrl(this ImageView image, string url)
         {
-            Bitmap bitmap;
-            try
+            var bitmap = await ImageDownloader.GetImageBitmapFromUrl(url);
+            if (bitmap != null)
             {
-                bitmap = await ImageDownloader.GetImageBitmapFromUrl(url);
+                image.SetImageBitmap(bitmap);
             }
-            catch (Exception)
-            {
-                return;
-            }
-            activity.RunOnUiThread(() =>
-            {
-                if (bitmap != null && (stillWanted == null || stillWanted()))
-                {
-                    image.SetImageBitmap(bitmap);
-                }
-            });
         }
     }
 }
