@@ -96,7 +96,6 @@ namespace Android.App
                 }
                 Stop(activity);
                 Resume(Top);
-                activity.OnDestroy();
             });
         }
 
@@ -119,7 +118,6 @@ namespace Android.App
                 activity.State = 1;
                 activity.OnPause();
                 activity.State = 0;
-                activity.OnStop();
             }
         }
 
@@ -163,14 +161,6 @@ namespace Android.App
         }
 
         protected internal virtual void OnPause()
-        {
-        }
-
-        protected internal virtual void OnStop()
-        {
-        }
-
-        protected internal virtual void OnDestroy()
         {
         }
 

@@ -8,21 +8,9 @@ using System.Threading.Tasks;
 
 namespace Java.Lang
 {
-    public class Object : IDisposable
+    public class Object
     {
         internal object Value;
-
-        public Object()
-        {
-        }
-
-        public Object(IntPtr handle, Android.Runtime.JniHandleOwnership transfer)
-        {
-        }
-
-        public void Dispose()
-        {
-        }
 
         public override string ToString()
         {

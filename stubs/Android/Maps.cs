@@ -79,8 +79,6 @@ namespace Android.Gms.Maps
         public class MarkerClickEventArgs : EventArgs
         {
             public Model.Marker Marker { get; internal set; }
-
-            public bool Handled { get; set; }
         }
 
         public class PolylineClickEventArgs : EventArgs

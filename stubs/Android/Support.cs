@@ -31,10 +31,6 @@ namespace Android.Support.V4.App
 
         public virtual bool UserVisibleHint { get; set; } = true;
 
-        public virtual void OnCreate(Bundle savedInstanceState)
-        {
-        }
-
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             return null;
@@ -52,10 +48,6 @@ namespace Android.Support.V4.App
         {
         }
 
-        public virtual void OnStop()
-        {
-        }
-
         public void StartActivity(Intent intent)
         {
             Activity.StartActivity(intent);
@@ -65,7 +57,6 @@ namespace Android.Support.V4.App
         internal View Attach(FragmentActivity activity, ViewGroup container, Action<View> place)
         {
             Activity = activity;
-            OnCreate(null);
             _view = OnCreateView(activity.LayoutInflater, container, null);
             place(_view);
             if (activity.State > 0)
@@ -105,12 +96,6 @@ namespace Android.Support.V4.App
         {
             SupportFragmentManager.Each(f => f.OnPause());
             base.OnPause();
-        }
-
-        protected internal override void OnStop()
-        {
-            SupportFragmentManager.Each(f => f.OnStop());
-            base.OnStop();
         }
     }
 

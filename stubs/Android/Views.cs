@@ -50,7 +50,6 @@ namespace Android.Views
     [Flags]
     public enum GravityFlags
     {
-        Start = 8388611,
         End = 8388613
     }
 
@@ -67,8 +66,7 @@ namespace Android.Views
 
     public enum MeasureSpecMode
     {
-        Unspecified = 0,
-        Exactly = 1073741824
+        Unspecified = 0
     }
 
     public class MotionEvent : Java.Lang.Object
@@ -90,14 +88,6 @@ namespace Android.Views
             Id = id != null ? Resources.Current.Id(id) : 0;
             var visibility = AttributeSet.Get(attrs, "visibility");
             Visibility = visibility == "gone" ? ViewStates.Gone : visibility == "invisible" ? ViewStates.Invisible : ViewStates.Visible;
-        }
-
-        public View(Context context, IAttributeSet attrs, int defStyleAttr) : this(context, attrs)
-        {
-        }
-
-        public View(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context, attrs)
-        {
         }
 
         protected View(IntPtr javaReference, JniHandleOwnership transfer)
@@ -203,14 +193,6 @@ namespace Android.Views
         }
 
         public ViewGroup(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public ViewGroup(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs)
-        {
-        }
-
-        public ViewGroup(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs)
         {
         }
 

@@ -21,8 +21,7 @@ namespace Android.Widget
 
     public enum ScrollState
     {
-        Idle = 0,
-        TouchScroll = 1
+        Idle = 0
     }
 
     public class Toast : Java.Lang.Object
@@ -152,10 +151,6 @@ namespace Android.Widget
 
     public class LinearLayout : ViewGroup
     {
-        public LinearLayout(Context context) : base(context)
-        {
-        }
-
         public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -288,30 +283,27 @@ namespace Android.Widget
 
         internal void PerformItemClick(int position)
         {
-            ItemClick?.Invoke(this, new ItemClickEventArgs(this, null, position, Adapter.GetItemId(position)));
+            ItemClick?.Invoke(this, new ItemClickEventArgs(position));
         }
 
         internal void OnItemSelected(int position)
         {
-            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, null, position, Adapter.GetItemId(position)));
+            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(position));
         }
 
         public class ItemClickEventArgs : EventArgs
         {
-            public ItemClickEventArgs(AdapterView parent, View view, int position, long id)
+            internal ItemClickEventArgs(int position)
             {
                 Position = position;
-                Id = id;
             }
 
             public int Position { get; }
-
-            public long Id { get; }
         }
 
         public class ItemSelectedEventArgs : ItemClickEventArgs
         {
-            public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) : base(parent, view, position, id)
+            internal ItemSelectedEventArgs(int position) : base(position)
             {
             }
         }
