@@ -1,3 +1,4 @@
+// Stand-in for Android's application, activities, dialogs and fragments (Android.App), run on the UI thread of Java.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;

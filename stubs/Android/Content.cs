@@ -1,3 +1,4 @@
+// Stand-in for Android's context, intents, shared preferences, resources, assets and preference manager.
 using System;
 using System.Collections.Generic;
 using System.IO;

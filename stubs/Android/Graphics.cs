@@ -1,3 +1,4 @@
+// Stand-in for Android's fonts, colours, bitmaps, drawables, display metrics and network state: values kept, nothing drawn.
 using System;
 using System.Threading.Tasks;
 using Android.Content.Res;
@@ -39,13 +40,11 @@ namespace Android.Graphics
 
     public class Typeface : Java.Lang.Object
     {
-        internal string Name;
-
         /// <summary>The font file must exist among the assets.</summary>
         public static Typeface CreateFromAsset(AssetManager mgr, string path)
         {
             mgr.Path(path);
-            return new Typeface { Name = path };
+            return new Typeface();
         }
     }
 

@@ -56,8 +56,7 @@ namespace Android.Runtime
 {
     public enum JniHandleOwnership
     {
-        DoNotTransfer = 0,
-        TransferLocalRef = 1
+        DoNotTransfer = 0
     }
 
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface)]
@@ -205,15 +204,6 @@ namespace Android.OS
         public override void Post(SendOrPostCallback d, object state)
         {
             Enqueue(() => d(state));
-        }
-
-        public override void Send(SendOrPostCallback d, object state)
-        {
-            Invoke(() =>
-            {
-                d(state);
-                return 0;
-            });
         }
     }
 }

@@ -1,3 +1,4 @@
+// Stand-in for Google Maps (the support map fragment and its map): keeps markers and lines and raises their clicks when tapped.
 using System;
 using System.Collections.Generic;
 using System.Linq;

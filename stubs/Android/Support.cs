@@ -1,3 +1,4 @@
+// Stand-in for the Android support libraries v4/v7 (fragments, pager, drawer, pull to refresh, RecyclerView), run as they run.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+// Stand-in for Android's views, view groups and layout inflater, which builds views from the app's layout XML.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -75,8 +76,6 @@ namespace Android.Views
 
     public class View : Java.Lang.Object
     {
-        internal ViewGroup ParentGroup;
-
         public View(Context context)
         {
             Context = context;
@@ -212,7 +211,6 @@ namespace Android.Views
 
         public virtual void AddView(View child)
         {
-            child.ParentGroup = this;
             _children.Add(child);
         }
 
@@ -242,11 +240,8 @@ namespace Android.Views
 
             public LayoutParams(int width, int height)
             {
-                Width = width;
                 Height = height;
             }
-
-            public int Width { get; set; }
 
             public int Height { get; set; }
         }

@@ -1,3 +1,4 @@
+// Stand-in for Android's widgets (text, buttons, images, lists, spinners, rating bars, toasts), kept as plain objects.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -68,8 +69,6 @@ namespace Android.Widget
 
         public string Hint { get; set; }
 
-        public Typeface Typeface { get; private set; }
-
         public void SetText(int resid)
         {
             Text = Context.Resources.GetString(resid);
@@ -82,7 +81,6 @@ namespace Android.Widget
 
         public void SetTypeface(Typeface tf, TypefaceStyle style)
         {
-            Typeface = tf;
         }
     }
 
@@ -370,14 +368,27 @@ namespace Android.Widget
         {
             _layoutPosted = false;
             var total = Adapter?.Count ?? 0;
-            FirstVisiblePosition = Math.Max(0, Math.Min(FirstVisiblePosition, total - RowsOnScreen));
+            var rows = RowsInView();
+            FirstVisiblePosition = Math.Max(0, Math.Min(FirstVisiblePosition, total - rows));
             var recycled = Enumerable.Range(0, ChildCount).Select(GetChildAt).ToList();
             RemoveAllViews();
-            for (var i = FirstVisiblePosition; i < Math.Min(total, FirstVisiblePosition + RowsOnScreen); i++)
+            for (var i = FirstVisiblePosition; i < Math.Min(total, FirstVisiblePosition + rows); i++)
             {
                 AddView(Adapter.GetView(i, recycled.ElementAtOrDefault(i - FirstVisiblePosition), this));
             }
             _scrollListener?.OnScroll(this, FirstVisiblePosition, ChildCount, total);
+        }
+
+        /// <summary>As many rows as fit in a height that the app has set, at the measured row height; else RowsOnScreen.</summary>
+        private int RowsInView()
+        {
+            if (LayoutParameters.Height <= 0)
+            {
+                return RowsOnScreen;
+            }
+            var row = new View(Context);
+            row.Measure(Width, 0);
+            return Math.Max(1, LayoutParameters.Height / row.MeasuredHeight);
         }
     }
 

@@ -3,6 +3,8 @@
 // [Activity(MainLauncher = true)] activity, runs the user's commands on the UI thread and prints
 // the screen as text once the app is idle. The tests drive the same calls.
 using System;
+using System.Collections.Generic;
+using DiagnosticListener = System.Diagnostics.DiagnosticListener;
 using Stopwatch = System.Diagnostics.Stopwatch;
 using System.IO;
 using System.Linq;
@@ -24,7 +26,31 @@ namespace Device
 {
     public sealed class Host : IDisposable
     {
+        private static int _requests;
         private readonly Looper _looper;
+
+        static Host()
+        {
+            // System.Net.Http reports the start and stop of each request, WebClient's too, so that
+            // the app counts as busy while a load or an image download is in flight.
+            DiagnosticListener.AllListeners.Subscribe(new Observer<DiagnosticListener>(listener =>
+            {
+                if (listener.Name == "HttpHandlerDiagnosticListener")
+                {
+                    listener.Subscribe(new Observer<KeyValuePair<string, object>>(e =>
+                    {
+                        if (e.Key == "System.Net.Http.HttpRequestOut.Start")
+                        {
+                            Interlocked.Increment(ref _requests);
+                        }
+                        else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
+                        {
+                            Interlocked.Decrement(ref _requests);
+                        }
+                    }));
+                }
+            }));
+        }
 
         public Host(string dataFolder)
         {
@@ -78,7 +104,10 @@ namespace Device
             switch (words[0])
             {
                 case "tap":
-                    Find<View>(words[1]).PerformClick();
+                    // The touch goes to the nearest of the view and its parents that handles a click.
+                    var path = PathTo(Root(), Find<View>(words[1]));
+                    path.Reverse();
+                    path.FirstOrDefault(v => v.PerformClick());
                     break;
                 case "type":
                     var edit = Find<EditText>(words[1]);
@@ -136,13 +165,36 @@ namespace Device
         /// <summary>The visible view with that id name (or of that type), in the top dialog if one is open.</summary>
         private static T Find<T>(string idName) where T : View
         {
-            var top = ActivityThread.Top;
-            var root = top.Dialogs.Count > 0 ? top.Dialogs.Last().Content : top.Content;
-            return Visible(root).OfType<T>().FirstOrDefault(v => idName == null || Resources.Current.IdName(v.Id) == idName)
+            return Visible(Root()).OfType<T>().FirstOrDefault(v => idName == null || Resources.Current.IdName(v.Id) == idName)
                 ?? throw new ArgumentException("no visible " + (idName ?? typeof(T).Name));
         }
 
-        private static System.Collections.Generic.IEnumerable<View> Visible(View view)
+        private static View Root()
+        {
+            var top = ActivityThread.Top;
+            return top.Dialogs.Count > 0 ? top.Dialogs.Last().Content : top.Content;
+        }
+
+        /// <summary>The visible views from the root down to the target, or null.</summary>
+        private static List<View> PathTo(View root, View target)
+        {
+            if (root == target)
+            {
+                return new List<View> { root };
+            }
+            foreach (var child in Children(root).Where(c => c != null && c.Visibility == ViewStates.Visible))
+            {
+                var path = PathTo(child, target);
+                if (path != null)
+                {
+                    path.Insert(0, root);
+                    return path;
+                }
+            }
+            return null;
+        }
+
+        private static IEnumerable<View> Visible(View view)
         {
             if (view == null || view.Visibility != ViewStates.Visible)
             {
@@ -151,7 +203,7 @@ namespace Device
             return new[] { view }.Concat(Children(view).SelectMany(Visible));
         }
 
-        private static System.Collections.Generic.IEnumerable<View> Children(View view)
+        private static IEnumerable<View> Children(View view)
         {
             var group = view as ViewGroup;
             if (group == null)
@@ -166,7 +218,10 @@ namespace Device
             return Enumerable.Range(0, count).Select(group.GetChildAt);
         }
 
-        /// <summary>Waits until the app is idle (nothing queued and the screen unchanged), then draws it.</summary>
+        /// <summary>
+        /// Waits until the app is idle (nothing queued, no request in flight and the screen
+        /// unchanged), then draws it.
+        /// </summary>
         public string Screen()
         {
             var clock = Stopwatch.StartNew();
@@ -175,7 +230,7 @@ namespace Device
             while (clock.ElapsedMilliseconds < 20000)
             {
                 Thread.Sleep(25);
-                if (!_looper.IsIdle)
+                if (!_looper.IsIdle || Volatile.Read(ref _requests) > 0)
                 {
                     stableSince = clock.ElapsedMilliseconds;
                     continue;
@@ -308,6 +363,29 @@ namespace Device
         {
             _looper.Quit();
             Looper.Main = null;
+        }
+
+        private sealed class Observer<T> : IObserver<T>
+        {
+            private readonly Action<T> _next;
+
+            public Observer(Action<T> next)
+            {
+                _next = next;
+            }
+
+            public void OnNext(T value)
+            {
+                _next(value);
+            }
+
+            public void OnCompleted()
+            {
+            }
+
+            public void OnError(Exception error)
+            {
+            }
         }
     }
 }
