@@ -105,9 +105,8 @@ namespace Device
             {
                 case "tap":
                     // The touch goes to the nearest of the view and its parents that handles a click.
-                    var path = PathTo(Root(), Find<View>(words[1]));
-                    path.Reverse();
-                    path.FirstOrDefault(v => v.PerformClick());
+                    var target = Find<View>(words[1]);
+                    Visible(Root()).Where(v => Visible(v).Contains(target)).Reverse().FirstOrDefault(v => v.PerformClick());
                     break;
                 case "type":
                     var edit = Find<EditText>(words[1]);
@@ -173,25 +172,6 @@ namespace Device
         {
             var top = ActivityThread.Top;
             return top.Dialogs.Count > 0 ? top.Dialogs.Last().Content : top.Content;
-        }
-
-        /// <summary>The visible views from the root down to the target, or null.</summary>
-        private static List<View> PathTo(View root, View target)
-        {
-            if (root == target)
-            {
-                return new List<View> { root };
-            }
-            foreach (var child in Children(root).Where(c => c != null && c.Visibility == ViewStates.Visible))
-            {
-                var path = PathTo(child, target);
-                if (path != null)
-                {
-                    path.Insert(0, root);
-                    return path;
-                }
-            }
-            return null;
         }
 
         private static IEnumerable<View> Visible(View view)
