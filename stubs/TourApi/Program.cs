@@ -83,8 +83,8 @@ namespace TourApi
             };
         }
 
-        // With id, that tour's details; else a page of the favourites in ids[] past the first
-        // last of them, or of the tours that match the filters past the tour with Id last.
+        // With id, that tour's details; else a page of the favourites in ids[], or of the tours
+        // that match the filters, past the tour with Id last.
         private JsonNode Tour(HttpRequest r)
         {
             var id = Int(r, "id");
@@ -93,9 +93,9 @@ namespace TourApi
                 return Details(id.Value);
             }
             var last = Int(r, "last") ?? 0;
-            var tours = r.Query["onlyFavs"] == "true"
-                ? All("Tours").Where(t => r.Query["ids[]"].Contains(t["Id"].ToString())).Skip(last)
-                : All("Tours").Where(t => (int)t["Id"] > last && Matches(t, r));
+            var favourites = r.Query["onlyFavs"] == "true";
+            var tours = All("Tours").Where(t => (int)t["Id"] > last
+                && (favourites ? r.Query["ids[]"].Contains(t["Id"].ToString()) : Matches(t, r)));
             return new JsonArray(tours.Take(Int(r, "take") ?? int.MaxValue).Select(t => new JsonObject
             {
                 ["Id"] = (int)t["Id"],

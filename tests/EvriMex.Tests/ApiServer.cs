@@ -2,7 +2,8 @@
 // - ApiServer.Start() starts stubs/TourApi once per test process on a free 127.0.0.1 port and
 //   makes it the process's proxy (the http_proxy variable, for what starts later;
 //   HttpClient.DefaultProxy and WebRequest.DefaultWebProxy, for HttpClient and WebClient), so
-//   requests for http://tourmaps.example/ reach it unchanged. It returns the service's address.
+//   requests for http://tourmaps.example/ reach it unchanged, and local addresses are reached
+//   directly. It returns the service's address.
 // - using (ApiServer.Down()) { ... }: inside, the service is unreachable (the proxy points at a
 //   closed loopback port, also for clients made before); disposing restores it.
 // - [Collection(ApiServer.Collection)] on each test class that uses the service or the device:
@@ -22,7 +23,7 @@ namespace EvriMex.Tests
 
         private static readonly Lazy<string> _url = new Lazy<string>(Launch);
 
-        private static readonly WebProxy _proxy = new WebProxy();
+        private static readonly WebProxy _proxy = new WebProxy { BypassProxyOnLocal = true };
 
         public ApiServer()
         {

@@ -48,13 +48,13 @@ namespace EvriMex.Tests
             Directory.CreateDirectory(Data);
             using (var db = new SQLiteProvider(Path.Combine(Data, "lanvaVo.db")))
             {
-                db.Insert(Enumerable.Range(1, 12).Select(id => new FavoriteTour { TourId = id }));
+                db.Insert(Enumerable.Range(2, 11).Select(id => new FavoriteTour { TourId = id }));
             }
             Boot("rows of 10");
             var screen = Do("tap menu_2_button", "rows of 10", "DrawerLayout #drawer_layout locked", "<closeup_activ>", "<home_no_activ>");
             Assert.DoesNotContain("filter_button", screen);
-            Do("scroll listView", "rows of 12");
-            screen = Do("scroll listView", "[11]");
+            Do("scroll listView", "rows of 11");
+            screen = Do("scroll listView", "[10]");
             Assert.Contains("\"დებედის კანიონი\"", screen);
             Assert.Contains("\"თბილისის მარნები\"", screen);
             Do("tap menu_1_button", "unlocked", "#menu_1_button <home>", "filter_button");

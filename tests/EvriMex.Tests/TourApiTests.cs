@@ -60,14 +60,14 @@ namespace EvriMex.Tests
         }
 
         [Fact]
-        public void FavouritesComeByStoredIdsAndPageByCount()
+        public void FavouritesComeByStoredIdsAndPageByLastTourId()
         {
             for (int id = 2; id <= 12; id++)
             {
                 _tours.AddToFavorites(id);
             }
             Assert.Equal(Enumerable.Range(2, 10), _tours.GetFavouriteTours("en", 10).Select(x => x.Id));
-            Assert.Equal(12, Assert.Single(_tours.GetFavouriteTours("en", 10, 10)).Id);
+            Assert.Equal(12, Assert.Single(_tours.GetFavouriteTours("en", 10, 11)).Id);
         }
 
         [Fact]

@@ -22,23 +22,22 @@ namespace EvriMex.Core.Providers
 
         public TResultObject GetFromApi<TResultObject>(string url, Dictionary<string, string> headers)
         {
-            // The lock makes calls run one at a time, because they share the client and its
-            // default headers.
+            // The lock makes calls run one at a time, because they share the client.
             lock (_httpClient)
             {
+                var request = new HttpRequestMessage(HttpMethod.Get, url);
                 if (null != headers && headers.Count > 0)
                 {
                     foreach (var header in headers)
                     {
-                        // Default headers stay for every later request, and adding a name that is
-                        // already present appends another value for it.
-                        _httpClient.DefaultRequestHeaders.Add(header.Key, header.Value);
+                        // The headers go with this request only.
+                        request.Headers.Add(header.Key, header.Value);
                     }
                 }
 
                 // .Result blocks the calling thread until the response arrives or the timeout
                 // fails the request.
-                var response = _httpClient.GetAsync(url).Result;
+                var response = _httpClient.SendAsync(request).Result;
                 if (response.IsSuccessStatusCode)
                 {
                     return JsonConvert.DeserializeObject<TResultObject>(response.Content.ReadAsStringAsync().Result);

@@ -51,9 +51,9 @@ namespace EvriMex.Core.ViewModels
 
         public List<TourModel> LoadMore()
         {
-            // The offset passed is the number of tours already loaded, e.g. 10 after the first
-            // page. Model must already be set by GetFavouriteToursList.
-            var result = _toursService.GetFavouriteTours(this.Language, rowCount, Model.Count);
+            // The next page is keyed by the Id of the last loaded tour, as in the tours list.
+            // Model must already be set by GetFavouriteToursList.
+            var result = _toursService.GetFavouriteTours(this.Language, rowCount, Model.Last().Id);
             if (result == null)
             {
                 DisplayMessage = "Error Recieving Tours";

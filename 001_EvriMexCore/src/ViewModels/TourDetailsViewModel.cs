@@ -29,12 +29,17 @@ namespace EvriMex.Core.ViewModels
         }
 
         /// <summary>
-        /// The rating is cast to int, so 4.7 is sent as 4. The service result is ignored and the
-        /// method always returns true.
+        /// The rating is cast to int, so 4.7 is sent as 4. A result of 0 or less means the service
+        /// did not take the rating.
         /// </summary>
         public bool RateTour(Rate rate)
         {
            var result = _toursService.RateTour(Language, rate.TourId, (int)rate.Rating, rate.Name, rate.Comment);
+            if (result <= 0)
+            {
+                DisplayMessage = "Error Sending Rating";
+                return false;
+            }
             DisplayMessage = "";
             return true;
         }

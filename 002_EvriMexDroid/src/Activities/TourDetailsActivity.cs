@@ -181,11 +181,18 @@ namespace EvriMex.Droid.Activities
             {
                 try
                 {
-                    _viewModel.RateTour(rate);
+                    var sent = _viewModel.RateTour(rate);
                     RunOnUiThread(() =>
                     {
-                        Toast.MakeText(this, Resource.String.rate_sent, ToastLength.Short).Show();
-                        GenerateData();
+                        if (sent)
+                        {
+                            Toast.MakeText(this, Resource.String.rate_sent, ToastLength.Short).Show();
+                            GenerateData();
+                        }
+                        else
+                        {
+                            Toast.MakeText(this, _viewModel.DisplayMessage, ToastLength.Short).Show();
+                        }
                     });
                 }
                 catch (Exception)

@@ -124,6 +124,10 @@ namespace EvriMex.Core.Services.Concrete
             var url = $"{Constants.APIUrl}tour?lang={lang}&id={tourId}";
 
             var details = _apiProvider.GetFromApi<TourDetailsModel>(url, null);
+            if (null == details)
+            {
+                return null;
+            }
 
             // Each line gets an Id equal to its position (0, 1, 2 and so on) so lines can be told
             // apart. This throws when Map or Lines is null.
