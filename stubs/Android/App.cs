@@ -119,6 +119,7 @@ namespace Android.App
                 activity.State = 1;
                 activity.OnPause();
                 activity.State = 0;
+                activity.OnStop();
             }
         }
 
@@ -162,6 +163,10 @@ namespace Android.App
         }
 
         protected internal virtual void OnPause()
+        {
+        }
+
+        protected internal virtual void OnStop()
         {
         }
 

@@ -3,6 +3,7 @@
 // Views are plain objects, one "main" thread runs the UI queue, and stubs/Device drives it.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -95,6 +96,27 @@ namespace Android.OS
 {
     public class Bundle : Java.Lang.Object
     {
+        private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+
+        public void PutString(string key, string value)
+        {
+            _values[key] = value;
+        }
+
+        public void PutInt(string key, int value)
+        {
+            _values[key] = value;
+        }
+
+        public string GetString(string key)
+        {
+            return _values.TryGetValue(key, out var value) ? value as string : null;
+        }
+
+        public int GetInt(string key)
+        {
+            return _values.TryGetValue(key, out var value) && value is int number ? number : 0;
+        }
     }
 
     public interface IBinder

@@ -32,6 +32,8 @@ namespace Android.Support.V4.App
 
         public virtual bool UserVisibleHint { get; set; } = true;
 
+        public Bundle Arguments { get; set; }
+
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             return null;
@@ -46,6 +48,10 @@ namespace Android.Support.V4.App
         }
 
         public virtual void OnPause()
+        {
+        }
+
+        public virtual void OnStop()
         {
         }
 
@@ -97,6 +103,12 @@ namespace Android.Support.V4.App
         {
             SupportFragmentManager.Each(f => f.OnPause());
             base.OnPause();
+        }
+
+        protected internal override void OnStop()
+        {
+            SupportFragmentManager.Each(f => f.OnStop());
+            base.OnStop();
         }
     }
 
@@ -391,9 +403,13 @@ namespace Android.Support.V4.Widget
 
         public bool Refreshing { get; set; }
 
-        /// <summary>The user's pull: the spinner shows and Refresh is raised.</summary>
+        /// <summary>The user's pull: the spinner shows and Refresh is raised, unless it is already refreshing.</summary>
         internal void Pull()
         {
+            if (Refreshing)
+            {
+                return;
+            }
             Refreshing = true;
             Refresh?.Invoke(this, EventArgs.Empty);
         }

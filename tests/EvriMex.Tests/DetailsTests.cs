@@ -52,6 +52,11 @@ namespace EvriMex.Tests
             Do("item listView 0", "#favoriteButton");
             var screen = Do("tap ratingsButton", "== RatingsActivity", "#ratingItemName \"Anna\"");
             Assert.DoesNotContain("Giorgi", screen);
+            using (ApiServer.Down())
+            {
+                screen = Do("pull refresher", "toast Error Recieving Ratings");
+                Assert.DoesNotContain("refreshing", screen);
+            }
             new ToursService(null, new ApiProvider()).RateTour("ka", 1, 3, "Giorgi", "");
             Do("pull refresher", "#ratingItemName \"Giorgi\"");
             Do("back", "== TourDetailsActivity");

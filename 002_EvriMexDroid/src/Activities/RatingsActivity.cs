@@ -77,9 +77,8 @@ namespace EvriMex.Droid.Activities
                     });
                 }
                 catch (Exception) {
-                    // The spinner is not cleared on this path, so it keeps spinning after an
-                    // exception until another refresh succeeds.
                     RunOnUiThread(() => {
+                        this._refresher.Refreshing = false;
                         Toast.MakeText(this, "Error Recieving Ratings", ToastLength.Short).Show();
                     });
                 }

@@ -4,7 +4,8 @@ using EvriMex.Droid.Activities;
 namespace EvriMex.Droid.Fragments
 {
     /// <summary>
-    /// Subscribes each fragment to the language-change event of its host MainActivity.
+    /// Subscribes each fragment to the language-change event of its host MainActivity while it is
+    /// started.
     /// </summary>
     public class BaseFragment : Fragment
     {
@@ -12,6 +13,12 @@ namespace EvriMex.Droid.Fragments
         {
             base.OnStart();
             (Activity as MainActivity).LanguageChanged += new LanguageChangedEventHandler(LanguageChanged);
+        }
+
+        public override void OnStop()
+        {
+            (Activity as MainActivity).LanguageChanged -= new LanguageChangedEventHandler(LanguageChanged);
+            base.OnStop();
         }
 
         protected virtual void LanguageChanged()

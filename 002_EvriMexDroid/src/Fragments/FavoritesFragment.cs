@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Android.Support.V4.Widget;
 using Android.Widget;
 using Autofac;
+using EvriMex.Core.Models.BusinessModels;
 using EvriMex.Core.ViewModels;
 using EvriMex.Droid.Adapters;
 using Android.Content;
@@ -120,6 +122,11 @@ namespace EvriMex.Droid.Fragments
                             _adapter = new ToursListAdapter(_viewModel.Model, Activity);
                             _listView.Adapter = _adapter;
                         }
+                        else
+                        {
+                            // No favourites are stored (or none came back): the old rows go.
+                            _listView.Adapter = null;
+                        }
                     });
                 }
                 catch (Exception)
@@ -161,8 +168,17 @@ namespace EvriMex.Droid.Fragments
 
         private void LoadMoreData()
         {
-            // Runs on a worker thread; only the UI updates are marshalled back.
-            var data = _viewModel.LoadMore();
+            // Runs on a worker thread; only the UI updates are marshalled back. A failed page sets
+            // the page index back, so that a scroll asks for it again.
+            List<TourModel> data = null;
+            try
+            {
+                data = _viewModel.LoadMore();
+            }
+            catch (Exception)
+            {
+                _viewModel.DisplayMessage = Resources.GetString(Resource.String.internetError);
+            }
             Activity.RunOnUiThread(() =>
             {
                 _refresher.Refreshing = false;
@@ -173,6 +189,7 @@ namespace EvriMex.Droid.Fragments
                 }
                 else
                 {
+                    _viewModel.PageIndex--;
                     Toast.MakeText(Activity, _viewModel.DisplayMessage, ToastLength.Short).Show();
                 }
             });

@@ -10,6 +10,7 @@ using Android.Widget;
 using EvriMex.Core.Models.BusinessModels;
 using EvriMex.Droid.Adapters;
 using EvriMex.Droid.CustomWidgets;
+using Newtonsoft.Json;
 using WindowManagerFlags = Android.Views.WindowManagerFlags;
 
 namespace EvriMex.Droid.Fragments
@@ -22,14 +23,24 @@ namespace EvriMex.Droid.Fragments
         public event EventHandler DismissEvent;
         ObjectInfo _marker;
         string _markerDescription;
+        public MarkerInfoWindowFragment()
+        {
+        }
+
         public MarkerInfoWindowFragment(ObjectInfo marker, string description)
         {
             _marker = marker;
             _markerDescription = description;
+            // The system hands the Arguments to the fragment that it makes again on restore.
+            Arguments = new Bundle();
+            Arguments.PutString("marker", JsonConvert.SerializeObject(marker));
+            Arguments.PutString("description", description);
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            _marker = JsonConvert.DeserializeObject<ObjectInfo>(Arguments.GetString("marker"));
+            _markerDescription = Arguments.GetString("description");
             // The title bar must be removed before inflating the content.
             Dialog.Window.RequestFeature(WindowFeatures.NoTitle);
             View view = inflater.Inflate(Resource.Layout.PointOnMap, container, true);
@@ -74,6 +85,7 @@ namespace EvriMex.Droid.Fragments
             // signal to parent activity that the dialog has been closed
             if (DismissEvent != null)
                 DismissEvent(null, null);
+            base.OnDismiss(dialog);
         }
     }
 }

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Autofac;
+using EvriMex.Core.Models.BusinessModels;
 using EvriMex.Core.ViewModels;
 using EvriMex.Droid.Adapters;
 using Android.Content;
@@ -157,8 +159,17 @@ namespace EvriMex.Droid.Fragments
 
         private void LoadMoreData()
         {
-            // Called from a worker task; UI work goes through RunOnUiThread.
-            var data = _viewModel.LoadMore();
+            // Called from a worker task; UI work goes through RunOnUiThread. A failed page sets the
+            // page index back, so that a scroll asks for it again.
+            List<NewsModel> data = null;
+            try
+            {
+                data = _viewModel.LoadMore();
+            }
+            catch (Exception)
+            {
+                _viewModel.DisplayMessage = Resources.GetString(Resource.String.internetError);
+            }
             Activity.RunOnUiThread(() =>
             {
                 _refresher.Refreshing = false;
@@ -169,6 +180,7 @@ namespace EvriMex.Droid.Fragments
                 }
                 else
                 {
+                    _viewModel.PageIndex--;
                     Toast.MakeText(Activity, _viewModel.DisplayMessage, ToastLength.Short).Show();
                 }
             });

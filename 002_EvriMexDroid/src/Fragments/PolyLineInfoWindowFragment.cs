@@ -11,6 +11,7 @@ using Android.Widget;
 using EvriMex.Core.Models.BusinessModels;
 using EvriMex.Droid.Adapters;
 using EvriMex.Droid.CustomWidgets;
+using Newtonsoft.Json;
 using WindowManagerFlags = Android.Views.WindowManagerFlags;
 
 namespace EvriMex.Droid.Fragments
@@ -23,12 +24,19 @@ namespace EvriMex.Droid.Fragments
     {
         public event EventHandler DismissEvent;
         ObjectInfo _marker;
+        public PolyLineInfoWindowFragment()
+        {
+        }
         public PolyLineInfoWindowFragment(ObjectInfo marker)
         {
             _marker = marker;
+            // The system hands the Arguments to the fragment that it makes again on restore.
+            Arguments = new Bundle();
+            Arguments.PutString("marker", JsonConvert.SerializeObject(marker));
         }
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            _marker = JsonConvert.DeserializeObject<ObjectInfo>(Arguments.GetString("marker"));
             // Only used to log how long building the view takes.
             var w = new Stopwatch();
             w.Start();
@@ -96,6 +104,7 @@ namespace EvriMex.Droid.Fragments
             // signal to parent activity that the dialog has been closed
             if (DismissEvent != null)
                 DismissEvent(null, null);
+            base.OnDismiss(dialog);
         }
     }
 }

@@ -27,13 +27,21 @@ namespace EvriMex.Droid.Fragments
                 return (Activity as TourDetailsActivity)._viewModel;
             }
         }
+        public RateFragment()
+        {
+        }
+
         public RateFragment(int tourId)
         {
             _tourId = tourId;
+            // The system hands the Arguments to the fragment that it makes again on restore.
+            Arguments = new Bundle();
+            Arguments.PutInt("tourId", tourId);
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            _tourId = Arguments.GetInt("tourId");
             // Must be requested before the content is inflated, or the dialog throws.
             Dialog.Window.RequestFeature(WindowFeatures.NoTitle);
             View view = inflater.Inflate(Resource.Layout.RateFragmentView, container, true);

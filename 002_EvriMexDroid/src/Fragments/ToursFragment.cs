@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Android.Content;
 using Android.Graphics;
@@ -254,12 +255,20 @@ namespace EvriMex.Droid.Fragments
         }
 
         /// <summary>
-        /// Runs on a worker thread. A null result from LoadMore means the page failed, and the view
-        /// model's message is shown.
+        /// Runs on a worker thread. A null result from LoadMore, or a failed request, means the page
+        /// failed: the message is shown and the page index goes back, so that a scroll asks again.
         /// </summary>
         private void LoadMoreData()
         {
-            var data = _viewModel.LoadMore();
+            List<TourModel> data = null;
+            try
+            {
+                data = _viewModel.LoadMore();
+            }
+            catch (System.Exception)
+            {
+                _viewModel.DisplayMessage = Resources.GetString(Resource.String.message_error_occured);
+            }
 
 
             Activity.RunOnUiThread(() =>
@@ -275,6 +284,7 @@ namespace EvriMex.Droid.Fragments
                 }
                 else
                 {
+                    _viewModel.PageIndex--;
                     Toast.MakeText(Activity, _viewModel.DisplayMessage, ToastLength.Short).Show();
                 }
             });
