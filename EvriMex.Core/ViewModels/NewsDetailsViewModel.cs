@@ -11,7 +11,7 @@ namespace EvriMex.Core.ViewModels
     {
         private INewsService _newsService;
 
-        public NewsDetailsViewModel(INewsService newsService, ILanguageProvider language) : base(language)
+        public NewsDetailsViewModel(INewsService newsService, ILanguageProvider langProvider) : base(langProvider)
         {
             _newsService = newsService;
         }

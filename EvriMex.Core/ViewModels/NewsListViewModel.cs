@@ -13,17 +13,17 @@ namespace EvriMex.Core.ViewModels
     {
         private INewsService _newsService;
 
-        public NewsListViewModel(INewsService newsService, ILanguageProvider language) : base(language)
+        public NewsListViewModel(INewsService newsService, ILanguageProvider langProvider) : base(langProvider)
         {
             _newsService = newsService;
         }
 
 
-        private int _pageindex { get; set; }
+        private int _pageIndex;
         public int PageIndex
         {
-            get { return _pageindex; }
-            set { _pageindex = value; }
+            get { return _pageIndex; }
+            set { _pageIndex = value; }
         }
 
         public readonly int rowCount = 10;

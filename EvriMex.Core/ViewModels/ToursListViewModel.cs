@@ -16,11 +16,11 @@ namespace EvriMex.Core.ViewModels
     {
         private IToursService _toursService;
 
-        private int _pageindex { get; set; }
+        private int _pageIndex;
         public int PageIndex
         {
-            get { return _pageindex; }
-            set { _pageindex = value; }
+            get { return _pageIndex; }
+            set { _pageIndex = value; }
         }
 
         public readonly int rowCount = 10;

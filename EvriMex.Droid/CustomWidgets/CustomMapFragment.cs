@@ -24,7 +24,7 @@ namespace EvriMex.Droid.CustomWidgets
             set;
         }
 
-        public bool IsSattelite { get; set; }
+        public bool IsSatellite { get; set; }
 
         /// <summary>
         /// mTouchView must be assigned before the fragment creates its view; otherwise no wrapper

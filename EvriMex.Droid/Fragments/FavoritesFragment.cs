@@ -195,7 +195,7 @@ namespace EvriMex.Droid.Fragments
             });
         }
 
-        public void OnScroll(AbsListView View, int firstVisibleItem, int visibleItemCount, int totalItemCount)
+        public void OnScroll(AbsListView view, int firstVisibleItem, int visibleItemCount, int totalItemCount)
         {
             lock (Lock)
             {

@@ -23,20 +23,20 @@ namespace EvriMex.Droid.Fragments
     public class PolyLineInfoWindowFragment : Android.Support.V4.App.DialogFragment
     {
         public event EventHandler DismissEvent;
-        ObjectInfo _marker;
+        ObjectInfo _objectInfo;
         public PolyLineInfoWindowFragment()
         {
         }
-        public PolyLineInfoWindowFragment(ObjectInfo marker)
+        public PolyLineInfoWindowFragment(ObjectInfo objectInfo)
         {
-            _marker = marker;
+            _objectInfo = objectInfo;
             // The system hands the Arguments to the fragment that it makes again on restore.
             Arguments = new Bundle();
-            Arguments.PutString("marker", JsonConvert.SerializeObject(marker));
+            Arguments.PutString("marker", JsonConvert.SerializeObject(objectInfo));
         }
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            _marker = JsonConvert.DeserializeObject<ObjectInfo>(Arguments.GetString("marker"));
+            _objectInfo = JsonConvert.DeserializeObject<ObjectInfo>(Arguments.GetString("marker"));
             // Only used to log how long building the view takes.
             var w = new Stopwatch();
             w.Start();
@@ -50,13 +50,13 @@ namespace EvriMex.Droid.Fragments
             var llm = new LinearLayoutManager(Activity, LinearLayoutManager.Horizontal, false);
             imageGallery.SetLayoutManager(llm);
             // A null or empty image list hides the gallery, so no empty strip is left.
-            if (_marker.Images != null)
+            if (_objectInfo.Images != null)
             {
-                if (_marker.Images.Select(x => x.ThumbUrl).Count() > 0)
+                if (_objectInfo.Images.Select(x => x.ThumbUrl).Count() > 0)
                 {
                     // Thumb and full-size URL lists keep the same order, so an index selects the
                     // same photo in both.
-                    var mAdapter = new ImagesRecyclerAdapter(_marker.Images.Select(x => x.ThumbUrl).ToList(), _marker.Images.Select(x => x.MobileUrl).ToList(), Activity);
+                    var mAdapter = new ImagesRecyclerAdapter(_objectInfo.Images.Select(x => x.ThumbUrl).ToList(), _objectInfo.Images.Select(x => x.MobileUrl).ToList(), Activity);
 
                     imageGallery.SetAdapter(mAdapter);
                 }
@@ -70,10 +70,10 @@ namespace EvriMex.Droid.Fragments
                 imageGallery.Visibility = ViewStates.Gone;
             }
                 TextView title = view.FindViewById<TextView>(Resource.Id.TitleTextView);
-            title.Text = _marker.Title;
+            title.Text = _objectInfo.Title;
 
             TextView description = view.FindViewById<TextView>(Resource.Id.DescriptionTextView);
-            description.Text = _marker.Description;
+            description.Text = _objectInfo.Description;
 
             TextView close = view.FindViewById<TextView>(Resource.Id.closeMarker);
             close.Click += (sender, e) => Dismiss();

@@ -59,13 +59,13 @@ namespace EvriMex.Droid.Helpers
         /// </summary>
         public static async Task<Bitmap> GetImageBitmapFromUrl(string url)
         {
-            using (var httpClient = new System.Net.WebClient())
+            using (var webClient = new System.Net.WebClient())
             {
                 var uri = new Uri(url);
                 byte[] imageBytes = null;
                 try
                 {
-                    imageBytes = await httpClient.DownloadDataTaskAsync(uri);
+                    imageBytes = await webClient.DownloadDataTaskAsync(uri);
                 }
                 catch (Exception)
                 {

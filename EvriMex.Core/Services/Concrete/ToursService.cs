@@ -98,9 +98,9 @@ namespace EvriMex.Core.Services.Concrete
 
             if (null != favTours && favTours.Count > 0)
             {
-                foreach (var tourId in favTours)
+                foreach (var favTour in favTours)
                 {
-                    url += string.Format("&ids[]={0}", tourId.TourId);
+                    url += string.Format("&ids[]={0}", favTour.TourId);
                 }
             }
             else
