@@ -12,12 +12,12 @@ namespace EvriMex.Droid.Fragments
         public override void OnStart()
         {
             base.OnStart();
-            (Activity as MainActivity).LanguageChanged += new LanguageChangedEventHandler(LanguageChanged);
+            (Activity as MainActivity).LanguageChanged += LanguageChanged;
         }
 
         public override void OnStop()
         {
-            (Activity as MainActivity).LanguageChanged -= new LanguageChangedEventHandler(LanguageChanged);
+            (Activity as MainActivity).LanguageChanged -= LanguageChanged;
             base.OnStop();
         }
 

@@ -36,14 +36,14 @@ namespace EvriMex.Droid.Fragments
             View view = inflater.Inflate(Resource.Layout.FragmentList, null);
             // The view model is resolved from a short-lived scope that is disposed right away; the
             // fragment keeps the instance afterwards.
-            using (var scope = ((ILifetimeScope)App.Container).BeginLifetimeScope())
+            using (var scope = App.Container.BeginLifetimeScope())
             {
                 _viewModel = scope.Resolve<FavouriteToursViewModel>();
             }
 
             _listView = view.FindViewById<ListView>(Resource.Id.listView);
             _listView.SetOnScrollListener(this);
-            _listView.ItemClick += new EventHandler<AdapterView.ItemClickEventArgs>(TourClicked);
+            _listView.ItemClick += TourClicked;
             _refresher = view.FindViewById<SwipeRefreshLayout>(Resource.Id.refresher);
             _refresher.SetBackgroundColor(Color.ParseColor("#e2e3e3"));
             _refresher.Refresh += OnRefresh;

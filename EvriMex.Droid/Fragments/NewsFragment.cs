@@ -36,7 +36,7 @@ namespace EvriMex.Droid.Fragments
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             View view = inflater.Inflate(Resource.Layout.FragmentList, null);
-            using (var scope = ((ILifetimeScope)App.Container).BeginLifetimeScope())
+            using (var scope = App.Container.BeginLifetimeScope())
             {
                 // Resolved from a scope that is disposed right after; the fragment keeps the
                 // instance.
@@ -45,7 +45,7 @@ namespace EvriMex.Droid.Fragments
 
             _listView = view.FindViewById<ListView>(Resource.Id.listView);
             _listView.SetOnScrollListener(this);
-            _listView.ItemClick += new EventHandler<AdapterView.ItemClickEventArgs>(NewsClicked);
+            _listView.ItemClick += NewsClicked;
             _refresher = view.FindViewById<SwipeRefreshLayout>(Resource.Id.refresher);
             _refresher.SetBackgroundColor(Color.ParseColor("#e2e3e3"));
             _refresher.Refresh += OnRefresh;

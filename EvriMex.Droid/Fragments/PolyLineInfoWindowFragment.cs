@@ -52,7 +52,7 @@ namespace EvriMex.Droid.Fragments
             // A null or empty image list hides the gallery, so no empty strip is left.
             if (_objectInfo.Images != null)
             {
-                if (_objectInfo.Images.Select(x => x.ThumbUrl).Count() > 0)
+                if (_objectInfo.Images.Count > 0)
                 {
                     // Thumb and full-size URL lists keep the same order, so an index selects the
                     // same photo in both.

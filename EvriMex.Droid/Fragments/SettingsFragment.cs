@@ -39,9 +39,9 @@ namespace EvriMex.Droid.Fragments
             var website = view.FindViewById<ImageButton>(Resource.Id.websiteButton);
             var awards = view.FindViewById<ImageButton>(Resource.Id.awardsButton);
             var lanvavo = view.FindViewById<ImageButton>(Resource.Id.lanvavoButton);
-            website.Click += (sender, e) => { string address = "http://vendor.example"; OpenWebPage(address); };
-            awards.Click += (sender, e) => { string address = "http://awards.example/?page_id=16684"; OpenWebPage(address); };
-            lanvavo.Click += (sender, e) => { string address = "http://travel-portal.example/"; OpenWebPage(address); };
+            website.Click += (sender, e) => OpenWebPage("http://vendor.example");
+            awards.Click += (sender, e) => OpenWebPage("http://awards.example/?page_id=16684");
+            lanvavo.Click += (sender, e) => OpenWebPage("http://travel-portal.example/");
 
             return view;
         }

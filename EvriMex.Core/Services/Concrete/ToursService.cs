@@ -114,7 +114,7 @@ namespace EvriMex.Core.Services.Concrete
 
         public FilterModel GetFilterData(string lang)
         {
-            string url = EvriMex.Core.Helpers.Constants.APIUrl + "getfilterData?lang=" + lang;
+            string url = Constants.APIUrl + "getfilterData?lang=" + lang;
             return _apiProvider.GetFromApi<FilterModel>(url, null);
         }
 
