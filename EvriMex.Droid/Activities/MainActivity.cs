@@ -142,10 +142,10 @@ namespace EvriMex.Droid.Activities
             rlt4 = FindViewById<RelativeLayout>(Resource.Id.rlt_menu_4);
 
             // Tab buttons scroll with animation, while ChangePage jumps straight to the page.
-            tab1.Click += (o, e) => pager.SetCurrentItem(0, true);
-            tab2.Click += (o, e) => pager.SetCurrentItem(1, true);
-            tab3.Click += (o, e) => pager.SetCurrentItem(2, true);
-            tab4.Click += (o, e) => pager.SetCurrentItem(3, true);
+            tab1.Click += (o, e) => pager.SetCurrentItem((int)Fragments.ToursFragment, true);
+            tab2.Click += (o, e) => pager.SetCurrentItem((int)Fragments.FavoritesFragment, true);
+            tab3.Click += (o, e) => pager.SetCurrentItem((int)Fragments.NewsFragment, true);
+            tab4.Click += (o, e) => pager.SetCurrentItem((int)Fragments.SettingsFragment, true);
 
             _filter = FindViewById<EditText>(Resource.Id.et_Filter);
             _btnSearch = FindViewById<Button>(Resource.Id.filter_search_button);
@@ -319,10 +319,10 @@ namespace EvriMex.Droid.Activities
         public void RefreshFragment(int position)
         {
             ChangePage(position);
-            (adapter.GetFragment(0) as ToursFragment).GetFragmentData();
-            (adapter.GetFragment(1) as FavoritesFragment).GenerateData();
-            (adapter.GetFragment(2) as NewsFragment).GenerateData();
-            (adapter.GetFragment(3) as SettingsFragment).RefreshFragment();
+            (adapter.GetFragment((int)Fragments.ToursFragment) as ToursFragment).GetFragmentData();
+            (adapter.GetFragment((int)Fragments.FavoritesFragment) as FavoritesFragment).GenerateData();
+            (adapter.GetFragment((int)Fragments.NewsFragment) as NewsFragment).GenerateData();
+            (adapter.GetFragment((int)Fragments.SettingsFragment) as SettingsFragment).RefreshFragment();
         }
 
 
@@ -342,7 +342,7 @@ namespace EvriMex.Droid.Activities
             pager.PageMargin = px4;
             pager.AddOnPageChangeListener(this);
             pager.Adapter = adapter;
-            pager.CurrentItem = 0;
+            pager.CurrentItem = (int)Fragments.ToursFragment;
         }
 
         /// <summary>
@@ -516,7 +516,7 @@ namespace EvriMex.Droid.Activities
             {
                 _drawerLayout.CloseDrawer((int)GravityFlags.End);
             }
-            (adapter.GetItem(0) as ToursFragment).GenerateData(ConvertUIToModel());
+            (adapter.GetItem((int)Fragments.ToursFragment) as ToursFragment).GenerateData(ConvertUIToModel());
             HideKeyboard();
         }
 
@@ -556,7 +556,7 @@ namespace EvriMex.Droid.Activities
         {
             // Resets the tab icons only when page 0 is fully at rest, with no partial offset
             // during a swipe.
-            if (position == 0 && positionOffset == 0 && positionOffsetPixels == 0)
+            if (position == (int)Fragments.ToursFragment && positionOffset == 0 && positionOffsetPixels == 0)
             {
                 tab1.SetImageResource(Resource.Drawable.home);
                 tab2.SetImageResource(Resource.Drawable.closeup);
@@ -573,7 +573,7 @@ namespace EvriMex.Droid.Activities
         {
             switch (position)
             {
-                case 0:
+                case (int)Fragments.ToursFragment:
                     btnDrawer.Visibility = ViewStates.Visible;
                     _drawerLayout.SetDrawerLockMode(DrawerLayout.LockModeUnlocked);
                     tab1.SetImageResource(Resource.Drawable.home);
@@ -581,7 +581,7 @@ namespace EvriMex.Droid.Activities
                     tab3.SetImageResource(Resource.Drawable.my_list);
                     tab4.SetImageResource(Resource.Drawable.settings_icon);
                     break;
-                case 1:
+                case (int)Fragments.FavoritesFragment:
                     btnDrawer.Visibility = ViewStates.Invisible;
                     _drawerLayout.SetDrawerLockMode(DrawerLayout.LockModeLockedClosed);
                     tab1.SetImageResource(Resource.Drawable.home_no_activ);
@@ -589,7 +589,7 @@ namespace EvriMex.Droid.Activities
                     tab3.SetImageResource(Resource.Drawable.my_list);
                     tab4.SetImageResource(Resource.Drawable.settings_icon);
                     break;
-                case 2:
+                case (int)Fragments.NewsFragment:
                     btnDrawer.Visibility = ViewStates.Invisible;
                     _drawerLayout.SetDrawerLockMode(DrawerLayout.LockModeLockedClosed);
                     tab1.SetImageResource(Resource.Drawable.home_no_activ);
@@ -597,7 +597,7 @@ namespace EvriMex.Droid.Activities
                     tab3.SetImageResource(Resource.Drawable.my_list_activ);
                     tab4.SetImageResource(Resource.Drawable.settings_icon);
                     break;
-                case 3:
+                case (int)Fragments.SettingsFragment:
                     btnDrawer.Visibility = ViewStates.Invisible;
                     _drawerLayout.SetDrawerLockMode(DrawerLayout.LockModeLockedClosed);
                     tab1.SetImageResource(Resource.Drawable.home_no_activ);

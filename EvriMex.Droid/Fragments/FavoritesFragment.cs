@@ -78,7 +78,7 @@ namespace EvriMex.Droid.Fragments
                 base.UserVisibleHint = value;
                 if (value)
                 {
-                    (Activity as MainActivity).CurrentFragment = 1;
+                    (Activity as MainActivity).CurrentFragment = (int)MainActivity.Fragments.FavoritesFragment;
                     try
                     {
                         GenerateData();

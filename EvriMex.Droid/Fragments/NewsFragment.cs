@@ -152,7 +152,7 @@ namespace EvriMex.Droid.Fragments
                         GenerateData();
                         _firstRun = false;
                     }
-                    (Activity as MainActivity).CurrentFragment = 2;
+                    (Activity as MainActivity).CurrentFragment = (int)MainActivity.Fragments.NewsFragment;
                 }
             }
         }

@@ -87,7 +87,7 @@ namespace EvriMex.Droid.Fragments
                 base.UserVisibleHint = value;
                 if (value)
                 {
-                    (Activity as MainActivity).CurrentFragment = 3;
+                    (Activity as MainActivity).CurrentFragment = (int)MainActivity.Fragments.SettingsFragment;
                 }
             }
         }

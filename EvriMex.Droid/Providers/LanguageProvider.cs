@@ -15,7 +15,7 @@ namespace EvriMex.Droid.Providers
             // than reading the stored value.
             return Activities.MainActivity._pref != null
                 ? Activities.MainActivity._pref.GetString(App.LANGUAGE_PREF_KEY, App.GEORGIAN)
-                : "ka";
+                : App.GEORGIAN;
         }
     }
 }
