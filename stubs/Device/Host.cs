@@ -229,12 +229,15 @@ namespace Device
             return last;
         }
 
-        /// <summary>Polls the screen until it satisfies the condition or the time is up; returns the last one.</summary>
+        /// <summary>
+        /// Polls the screen until it satisfies the condition with nothing queued after the draw (a
+        /// list's rows come on the pass after its adapter), or the time is up; returns the last one.
+        /// </summary>
         public string WaitFor(Func<string, bool> condition, int seconds = 20)
         {
             var clock = Stopwatch.StartNew();
             string screen;
-            while (!condition(screen = _looper.Invoke(Draw)) && clock.Elapsed.TotalSeconds < seconds)
+            while (!(condition(screen = _looper.Invoke(Draw)) && _looper.IsIdle) && clock.Elapsed.TotalSeconds < seconds)
             {
                 Thread.Sleep(50);
             }
